@@ -51,11 +51,11 @@ namespace maplorer
                         LonTR = theNmea.Longitude;
                     }
 
-                    // After the seed, only records flagged N or E can widen the box.
-                    if (theNmea.HemisphereN && (theNmea.Latitude < LatBL)) LatBL = theNmea.Latitude;
-                    if (theNmea.HemisphereN && (theNmea.Latitude > LatTR)) LatTR = theNmea.Latitude;
-                    if (theNmea.HemisphereE && (theNmea.Longitude < LonBL)) LonBL = theNmea.Longitude;
-                    if (theNmea.HemisphereE && (theNmea.Longitude > LonTR)) LonTR = theNmea.Longitude;
+                    // Every record widens the box.
+                    if (theNmea.Latitude < LatBL) LatBL = theNmea.Latitude;
+                    if (theNmea.Latitude > LatTR) LatTR = theNmea.Latitude;
+                    if (theNmea.Longitude < LonBL) LonBL = theNmea.Longitude;
+                    if (theNmea.Longitude > LonTR) LonTR = theNmea.Longitude;
                 }
             }
         }

@@ -73,7 +73,6 @@ namespace maplorer
 			{
 				string fileName = openFileDialog1.FileName.ToString();
 				string fileName1 = fileName + ".tmp";
-				this.Name = fileName;
 
 				using (StreamReader sr = new StreamReader(fileName, System.Text.Encoding.Default))
 				{
@@ -103,7 +102,7 @@ namespace maplorer
 								if (i != -1)
 								{
 									s = line.Substring(i, line.Length - i);
-									sw.WriteLine(line);
+									sw.WriteLine(s);
 								}
 								else
 								{
@@ -134,6 +133,7 @@ namespace maplorer
 				// Points are read from the temporary copy, which is deleted right after; an
 				// exception in Load leaves the .tmp file on disk.
 				Load(fileName1);
+				this.Name = fileName;
 
 				File.Delete(fileName1);
 				return (true);
@@ -161,6 +161,25 @@ namespace maplorer
 
 			// ferme le TextReader
 			myFileReader.Close();
+
+			WayPointList = new List<Nmea>();
+			if (myGpxTree.tracks == null) return (true);
+			foreach (GpxTrack aTrack in myGpxTree.tracks)
+			{
+				// A trk without trkseg has a null list and gives no point.
+				if (aTrack.TrackSegments == null) continue;
+				foreach (GpxTrackSegment aSegment in aTrack.TrackSegments)
+				{
+					if (aSegment.TrackPoints == null) continue;
+					foreach (GpxTrackPoint aPoint in aSegment.TrackPoints)
+					{
+						Nmea Nmea = new Nmea();
+						Nmea.Latitude = aPoint.Lat;
+						Nmea.Longitude = aPoint.Lon;
+						AddWayPoint(Nmea);
+					}
+				}
+			}
 			return (true);
 		} // Load_Xml2
 
@@ -233,8 +252,10 @@ namespace maplorer
 			// track points end up in one list.
 			WayPointList = new List<Nmea>();
 			int i;
-			while ((line = Stream.ReadLine()) != null)
+			string next = null;
+			while ((line = next ?? Stream.ReadLine()) != null)
 			{
+				next = null;
 				if (line.IndexOf("lat=\"") != -1)
 				{
 					// Get latitude & longitude
@@ -258,17 +279,16 @@ namespace maplorer
 					Nmea.Latitude = Tools.ParseString(line.Substring(iLatStart + 5, iLatEnd - iLatStart - 5));
 					Nmea.Longitude = Tools.ParseString(line.Substring(iLonStart + 5, iLonEnd - iLonStart - 5));
 
-					// Elevation is looked for on the same line first, then on the next one.
+					// Elevation is looked for on the same line first, then on the next one, unless
+					// that one is a point of its own, which is left for the loop.
 					if (line.IndexOf("<ele>") == -1)
 					{
-						line = Stream.ReadLine();
-					}
-
-					// If the read here reaches the end of the file, line becomes null and the
-					// IndexOf call below throws.
-					while (line.IndexOf("<ele>") != -1 && line.IndexOf("lat=\"") != -1 && (line = Stream.ReadLine()) != null)
-					{
-						line = Stream.ReadLine();
+						next = Stream.ReadLine();
+						if (next != null && next.IndexOf("lat=\"") == -1)
+						{
+							line = next;
+							next = null;
+						}
 					}
 					if (line.IndexOf("<ele>") != -1)
 					{
@@ -312,6 +332,8 @@ namespace maplorer
 					// Appeler la m臎ode Deserialize 
 					//  convertir le flux en un objet
 					Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
+					Name = myTrack.Name;
+					WayPointList = myTrack.WayPointList;
 
 					// ferme le TextReader
 					myFileReader.Close();
@@ -332,6 +354,8 @@ namespace maplorer
 				// Appeler la m臎ode Deserialize 
 				//  convertir le flux en un objet
 				Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
+				Name = myTrack.Name;
+				WayPointList = myTrack.WayPointList;
 
 				// ferme le TextReader
 				myFileReader.Close();
