@@ -63,8 +63,8 @@ namespace maplorer
 				{
 					int Left = i * Width / Values.Count;
 					int Right = (i + 1) * Width / Values.Count;
-					int Height = 1 + (int)((Values[i] - Min) * (this.Height - 1) / Range);
-					e.Graphics.FillRectangle(BarBrush, Left, this.Height - Height, System.Math.Max(Right - Left, 1), Height);
+					int BarHeight = 1 + (int)((Values[i] - Min) * (Height - 1) / Range);
+					e.Graphics.FillRectangle(BarBrush, Left, Height - BarHeight, System.Math.Max(Right - Left, 1), BarHeight);
 				}
 			}
 		} // OnPaint
