@@ -20,7 +20,7 @@ public class TrackTests
 	[Fact]
 	public void LoadReadsPointsAltitudesAndName()
 	{
-		string FileName = WriteFile("<gpx version=\"1.1\">", "<trk><trkseg>",
+		string FileName = WriteFile("<gpx version=\"1.1\">", "<metadata><bounds minlat=\"48.1\" minlon=\"11.5\" maxlat=\"48.2\" maxlon=\"11.6\"/></metadata>", "<trk><trkseg>",
 			"<trkpt lat=\"48.1\" lon=\"11.5\">", "<ele>500.5</ele>", "</trkpt>",
 			"<trkpt lat=\"48.1\" lon=\"11.5\">", "<ele>501</ele>", "</trkpt>",
 			"<trkpt lat=\"48.2\" lon=\"11.6\">", "<ele>510</ele>", "</trkpt>",
@@ -65,24 +65,29 @@ public class TrackTests
 			"</trkseg></trk>",
 			"<wpt lat=\"7.0\" lon=\"8.0\"></wpt>",
 			"</gpx>"));
-		Assert.Equal(new double[] { 1, 3, 7 }, track.WayPointList.ConvertAll(p => p.Latitude));
-		Assert.Equal(new double[] { 2, 4, 8 }, track.WayPointList.ConvertAll(p => p.Longitude));
+		Assert.Equal(new double[] { 1, 3, 5, 7 }, track.WayPointList.ConvertAll(p => p.Latitude));
+		Assert.Equal(new double[] { 2, 4, 6, 8 }, track.WayPointList.ConvertAll(p => p.Longitude));
 	}
 
 	[Fact]
 	public void LoadXml2TakesTheTrackPoints()
 	{
 		Track track = new Track();
-		track.Load_Xml2(WriteFile("<?xml version=\"1.0\"?>",
+		string FileName = WriteFile("<?xml version=\"1.0\"?>",
 			"<gpx version=\"1.1\" creator=\"test\">",
-			"<trk name=\"a\"><trkseg>",
+			"<trk><name>a</name><trkseg>",
 			"<trkpt lat=\"48.1\" lon=\"11.5\"><ele>500</ele></trkpt>",
 			"<trkpt lat=\"48.2\" lon=\"11.6\"><ele>510</ele></trkpt>",
 			"</trkseg><trkseg><trkpt lat=\"48.3\" lon=\"11.7\"/></trkseg></trk>",
-			"<trk name=\"empty\"></trk>",
-			"</gpx>"));
+			"<trk><name>empty</name></trk>",
+			"</gpx>");
+		track.Load_Xml2(FileName);
 		Assert.Equal(new double[] { 48.1, 48.2, 48.3 }, track.WayPointList.ConvertAll(p => p.Latitude));
 		Assert.Equal(new double[] { 11.5, 11.6, 11.7 }, track.WayPointList.ConvertAll(p => p.Longitude));
+		using (TextReader reader = new StreamReader(FileName))
+		{
+			Assert.Equal("a", ((Gpx.GpxTree)new XmlSerializer(typeof(Gpx.GpxTree)).Deserialize(reader)).tracks[0].Name);
+		}
 	}
 
 	[Fact]

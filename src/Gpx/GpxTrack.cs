@@ -14,7 +14,7 @@ namespace Gpx
 		{	}
 
 		private string _name;
-		[XmlAttribute("name")]
+		[XmlElement("name")]
 		public string Name
 		{
 			get{return _name;}
@@ -29,9 +29,9 @@ namespace Gpx
 
 		private string _comment;
 		/// <summary>
-		/// cmt is read as an attribute of trk, not as a child element.
+		/// cmt is read from the child element of trk, like name.
 		/// </summary>
-		[XmlAttribute("cmt")]
+		[XmlElement("cmt")]
 		public string Comment
 		{
 			get{return _comment;}

@@ -153,14 +153,13 @@ namespace maplorer
 			XmlSerializer mySerializer = new System.Xml.Serialization.XmlSerializer (typeof(GpxTree));
 			// Pour lire le fichier et le d対rialiser,
 			// nous devons l'ouvrir pour la lecture avec un TextReader
-			TextReader myFileReader = new StreamReader(FileName1);
- 
-			// Appeler la m臎ode Deserialize 
-			//  convertir le flux en un objet
-			GpxTree myGpxTree = (GpxTree)mySerializer.Deserialize(myFileReader);
-
-			// ferme le TextReader
-			myFileReader.Close();
+			GpxTree myGpxTree;
+			using (TextReader myFileReader = new StreamReader(FileName1))
+			{
+				// Appeler la m臎ode Deserialize 
+				//  convertir le flux en un objet
+				myGpxTree = (GpxTree)mySerializer.Deserialize(myFileReader);
+			}
 
 			WayPointList = new List<Nmea>();
 			if (myGpxTree.tracks == null) return (true);
@@ -191,50 +190,51 @@ namespace maplorer
 		public bool Load_homemade(string FileName1)
 		{ 
 			string line;
-			System.IO.TextReader Stream = new StreamReader (FileName1);
-			// Each load starts a new list, so earlier points are discarded even when the file
-			// yields none.
-			WayPointList = new List<Nmea>();
-			while ((line = Stream.ReadLine()) != null)
+			using (System.IO.TextReader Stream = new StreamReader (FileName1))
 			{
-				if ((line.IndexOf("<trkseg>") != -1) || (line.IndexOf("<wpt") != -1))
+				// Each load starts a new list, so earlier points are discarded even when the file
+				// yields none.
+				WayPointList = new List<Nmea>();
+				while ((line = Stream.ReadLine()) != null)
 				{
-					// After a trkseg tag the point is expected on the next line; any other layout
-					// stops the whole read, not just that entry.
-					if (line.IndexOf("<trkseg>") != -1)
+					if ((line.IndexOf("<trkseg>") != -1) || (line.IndexOf("<trkpt") != -1) || (line.IndexOf("<wpt") != -1))
 					{
-						line = Stream.ReadLine();
-					}
-					if ((line == null) || (line.IndexOf("<trkpt") == -1 && line.IndexOf("<wpt") == -1))
-					{
-						break;
-					}
+						// After a trkseg tag the point is expected on the next line; any other layout
+						// stops the whole read, not just that entry.
+						if (line.IndexOf("<trkseg>") != -1)
+						{
+							line = Stream.ReadLine();
+						}
+						if ((line == null) || (line.IndexOf("<trkpt") == -1 && line.IndexOf("<wpt") == -1))
+						{
+							break;
+						}
 
-					// Get latitude & longitude
-					int iLatStart = line.IndexOf("lat=\"");
-					int iLonStart = line.IndexOf("lon=\"");
-					if ((iLatStart == -1) || (iLonStart == -1))
-					{
-						break;
-					}
+						// Get latitude & longitude
+						int iLatStart = line.IndexOf("lat=\"");
+						int iLonStart = line.IndexOf("lon=\"");
+						if ((iLatStart == -1) || (iLonStart == -1))
+						{
+							break;
+						}
 
-					// The offset of 5 skips the five characters of lat=" or lon=" so only the
-					// number between the quotes is taken.
-					int iLatEnd = line.IndexOf("\"", iLatStart + 5);
-					int iLonEnd = line.IndexOf("\"", iLonStart + 5);
-					if (iLatEnd == -1 || iLonEnd == -1)
-					{
-						break;
-					}
+						// The offset of 5 skips the five characters of lat=" or lon=" so only the
+						// number between the quotes is taken.
+						int iLatEnd = line.IndexOf("\"", iLatStart + 5);
+						int iLonEnd = line.IndexOf("\"", iLonStart + 5);
+						if (iLatEnd == -1 || iLonEnd == -1)
+						{
+							break;
+						}
 
-					Nmea Nmea = new Nmea();
-					Nmea.Latitude = Tools.ParseString(line.Substring(iLatStart + 5, iLatEnd - iLatStart - 5));
-					Nmea.Longitude = Tools.ParseString(line.Substring(iLonStart + 5, iLonEnd - iLonStart - 5));
+						Nmea Nmea = new Nmea();
+						Nmea.Latitude = Tools.ParseString(line.Substring(iLatStart + 5, iLatEnd - iLatStart - 5));
+						Nmea.Longitude = Tools.ParseString(line.Substring(iLonStart + 5, iLonEnd - iLonStart - 5));
 
-					AddWayPoint(Nmea);
-				} // if <trk...
-			} // while
-			Stream.Close();
+						AddWayPoint(Nmea);
+					} // if <trk...
+				} // while
+			}
 			return (true);
 		} // Load_homemade
 
@@ -247,70 +247,71 @@ namespace maplorer
 		public bool Load(string FileName1)
 		{ 
 			string line;
-			System.IO.TextReader Stream = new StreamReader (FileName1);
-			// Every line holding lat=" is taken as a point, whatever its tag, so waypoints and
-			// track points end up in one list.
-			WayPointList = new List<Nmea>();
-			int i;
-			string next = null;
-			while ((line = next ?? Stream.ReadLine()) != null)
+			using (System.IO.TextReader Stream = new StreamReader (FileName1))
 			{
-				next = null;
-				if (line.IndexOf("lat=\"") != -1)
+				// Every line holding lat=" is taken as a point, whatever its tag, so waypoints and
+				// track points end up in one list; the metadata's bounds are no point.
+				WayPointList = new List<Nmea>();
+				int i;
+				string next = null;
+				while ((line = next ?? Stream.ReadLine()) != null)
 				{
-					// Get latitude & longitude
-					int iLatStart = line.IndexOf("lat=\"");
-					int iLonStart = line.IndexOf("lon=\"");
-					// A line with lat but no lon, or an unclosed quote, ends the read early and
-					// keeps the points found so far.
-					if ((iLatStart == -1) || (iLonStart == -1))
+					next = null;
+					if (line.IndexOf("lat=\"") != -1 && line.IndexOf("<bounds") == -1)
 					{
-						break;
-					}
-
-					int iLatEnd = line.IndexOf("\"", iLatStart + 5);
-					int iLonEnd = line.IndexOf("\"", iLonStart + 5);
-
-					if (iLatEnd == -1 || iLonEnd == -1)
-					{
-						break;
-					}
-					Nmea Nmea = new Nmea();
-					Nmea.Latitude = Tools.ParseString(line.Substring(iLatStart + 5, iLatEnd - iLatStart - 5));
-					Nmea.Longitude = Tools.ParseString(line.Substring(iLonStart + 5, iLonEnd - iLonStart - 5));
-
-					// Elevation is looked for on the same line first, then on the next one, unless
-					// that one is a point of its own, which is left for the loop.
-					if (line.IndexOf("<ele>") == -1)
-					{
-						next = Stream.ReadLine();
-						if (next != null && next.IndexOf("lat=\"") == -1)
+						// Get latitude & longitude
+						int iLatStart = line.IndexOf("lat=\"");
+						int iLonStart = line.IndexOf("lon=\"");
+						// A line with lat but no lon, or an unclosed quote, ends the read early and
+						// keeps the points found so far.
+						if ((iLatStart == -1) || (iLonStart == -1))
 						{
-							line = next;
-							next = null;
+							break;
 						}
-					}
-					if (line.IndexOf("<ele>") != -1)
-					{
-						// get height
-						i = line.IndexOf("<ele>");
-						if (i != -1)
+
+						int iLatEnd = line.IndexOf("\"", iLatStart + 5);
+						int iLonEnd = line.IndexOf("\"", iLonStart + 5);
+
+						if (iLatEnd == -1 || iLonEnd == -1)
 						{
-							int j = line.IndexOf("</ele>", i + 5);
-							if (j != -1)
+							break;
+						}
+						Nmea Nmea = new Nmea();
+						Nmea.Latitude = Tools.ParseString(line.Substring(iLatStart + 5, iLatEnd - iLatStart - 5));
+						Nmea.Longitude = Tools.ParseString(line.Substring(iLonStart + 5, iLonEnd - iLonStart - 5));
+
+						// Elevation is looked for on the same line first, then on the next one, unless
+						// that one is a point of its own, which is left for the loop.
+						if (line.IndexOf("<ele>") == -1)
+						{
+							next = Stream.ReadLine();
+							if (next != null && next.IndexOf("lat=\"") == -1)
 							{
-								// The offset of 5 skips the five characters of the ele tag; with
-								// no ele tag, Altitude stays 0.
-								Nmea.Altitude = Tools.ParseString(line.Substring(i + 5, j - i - 5));
+								line = next;
+								next = null;
 							}
 						}
-					}
-					AddWayPoint(Nmea);
-				} // if <trk...
-			} // while
-			// The track is named after the file path it was read from.
-			Name = FileName1;
-			Stream.Close();
+						if (line.IndexOf("<ele>") != -1)
+						{
+							// get height
+							i = line.IndexOf("<ele>");
+							if (i != -1)
+							{
+								int j = line.IndexOf("</ele>", i + 5);
+								if (j != -1)
+								{
+									// The offset of 5 skips the five characters of the ele tag; with
+									// no ele tag, Altitude stays 0.
+									Nmea.Altitude = Tools.ParseString(line.Substring(i + 5, j - i - 5));
+								}
+							}
+						}
+						AddWayPoint(Nmea);
+					} // if <trk...
+				} // while
+				// The track is named after the file path it was read from.
+				Name = FileName1;
+			}
 			return (true);
 		} // Load
 
@@ -327,16 +328,14 @@ namespace maplorer
 					XmlSerializer mySerializer = new XmlSerializer(typeof(Track));
 					// Pour lire le fichier et le d対rialiser,
 					// nous devons l'ouvrir pour la lecture avec un TextReader
-					TextReader myFileReader = new StreamReader(s);
-
-					// Appeler la m臎ode Deserialize 
-					//  convertir le flux en un objet
-					Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
-					Name = myTrack.Name;
-					WayPointList = myTrack.WayPointList;
-
-					// ferme le TextReader
-					myFileReader.Close();
+					using (TextReader myFileReader = new StreamReader(s))
+					{
+						// Appeler la m臎ode Deserialize 
+						//  convertir le flux en un objet
+						Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
+						Name = myTrack.Name;
+						WayPointList = myTrack.WayPointList;
+					}
 					return (true);
 				}
 
@@ -349,16 +348,14 @@ namespace maplorer
 				XmlSerializer mySerializer = new XmlSerializer(typeof(Track));
 				// Pour lire le fichier et le d対rialiser,
 				// nous devons l'ouvrir pour la lecture avec un TextReader
-				TextReader myFileReader = new StreamReader(s);
-
-				// Appeler la m臎ode Deserialize 
-				//  convertir le flux en un objet
-				Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
-				Name = myTrack.Name;
-				WayPointList = myTrack.WayPointList;
-
-				// ferme le TextReader
-				myFileReader.Close();
+				using (TextReader myFileReader = new StreamReader(s))
+				{
+					// Appeler la m臎ode Deserialize 
+					//  convertir le flux en un objet
+					Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
+					Name = myTrack.Name;
+					WayPointList = myTrack.WayPointList;
+				}
 				return (true);
 			}
 			return (false);
