@@ -51,6 +51,9 @@ public class TrackTests
 		track.Load(WriteFile("<gpx><trk><trkseg><trkpt lat=\"1.5\" lon=\"2.5\"><ele>10</ele></trkpt></trkseg></trk></gpx>"));
 		Assert.Single(track.WayPointList);
 		Assert.Equal(10, track.WayPointList[0].Altitude);
+
+		track.Load(WriteFile("<trkpt lat=\"1.5\" lon=\"2.5\">"));
+		Assert.Single(track.WayPointList);
 	}
 
 	[Fact]
