@@ -1,7 +1,7 @@
 namespace maplorer
 {
 	/// <summary>
-	/// Description r臎e pour NmeaStack.
+	/// Description résumée pour NmeaStack.
 	/// </summary>
 	public class NmeaStack
 	{
@@ -57,7 +57,7 @@ namespace maplorer
 			return (false);
 		} 
 
-		//gibt den letzten NMEA-Satz zur正k
+		//gibt den letzten NMEA-Satz zurück
 		public Nmea LastNmea()
 		{
 			if (Nvalid <= 0)

@@ -151,12 +151,12 @@ namespace maplorer
 		public bool Load_Xml2(string FileName1)
 		{
 			XmlSerializer mySerializer = new System.Xml.Serialization.XmlSerializer (typeof(GpxTree));
-			// Pour lire le fichier et le d対rialiser,
+			// Pour lire le fichier et le désérialiser,
 			// nous devons l'ouvrir pour la lecture avec un TextReader
 			GpxTree myGpxTree;
 			using (TextReader myFileReader = new StreamReader(FileName1))
 			{
-				// Appeler la m臎ode Deserialize 
+				// Appeler la méthode Deserialize 
 				//  convertir le flux en un objet
 				myGpxTree = (GpxTree)mySerializer.Deserialize(myFileReader);
 			}
@@ -326,11 +326,11 @@ namespace maplorer
 				{
 					string s = openFileDialog1.FileName.ToString();
 					XmlSerializer mySerializer = new XmlSerializer(typeof(Track));
-					// Pour lire le fichier et le d対rialiser,
+					// Pour lire le fichier et le désérialiser,
 					// nous devons l'ouvrir pour la lecture avec un TextReader
 					using (TextReader myFileReader = new StreamReader(s))
 					{
-						// Appeler la m臎ode Deserialize 
+						// Appeler la méthode Deserialize 
 						//  convertir le flux en un objet
 						Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
 						Name = myTrack.Name;
@@ -346,11 +346,11 @@ namespace maplorer
 				// instead; a failure there is not caught.
 				string s = @"\maplorer.gpx";
 				XmlSerializer mySerializer = new XmlSerializer(typeof(Track));
-				// Pour lire le fichier et le d対rialiser,
+				// Pour lire le fichier et le désérialiser,
 				// nous devons l'ouvrir pour la lecture avec un TextReader
 				using (TextReader myFileReader = new StreamReader(s))
 				{
-					// Appeler la m臎ode Deserialize 
+					// Appeler la méthode Deserialize 
 					//  convertir le flux en un objet
 					Track myTrack = (Track)mySerializer.Deserialize(myFileReader);
 					Name = myTrack.Name;
