@@ -257,7 +257,7 @@ namespace maplorer
             // Pixel y grows downward, so LatBL maps to mapHeight and LatTR maps to 0.
             y = mapHeight - (int)Math.Round((yf - BLy) * mapHeight / (TRy - BLy));
 
-        } // LonLat2xy
+        } // LatLon2xy
 
         /// <summary>
         /// xy2LatLon(BL, TR, Lat, Lon, x, y, w, h): Converts a x/y coordinate in a mapWidth x mapHeight area,
