@@ -44,17 +44,17 @@ namespace maplorer
 			// Parse Sentence for relevant data
 			try
 			{
-				String[] Sentences = Sentence.Split(new Char[]{','});
+				String[] Fields = Sentence.Split(new Char[]{','});
 				string sLatDegree, sLatMinute, sLonDegree, sLonMinute;
-				if (Sentences[0].CompareTo("$GPGGA") == 0)
+				if (Fields[0].CompareTo("$GPGGA") == 0)
 				{
 					// Get Latitude
-					sLatDegree = Sentences[2].Substring(0, 2);
-					sLatMinute = Sentences[2].Substring(2, 6);
+					sLatDegree = Fields[2].Substring(0, 2);
+					sLatMinute = Fields[2].Substring(2, 6);
 					// Latitude comes as ddmm.mmmm: 4807.0380 gives 48 + 7.038/60 = 48.1173
 					// degrees.
 					Latitude = Tools.ParseString(sLatDegree) + (Tools.ParseString(sLatMinute) / 60.0);
-					if (Sentences[3].CompareTo("N") == 0)
+					if (Fields[3].CompareTo("N") == 0)
 					{
 						HemisphereN = true;
 					}
@@ -67,10 +67,10 @@ namespace maplorer
 					}
 
 					// Get Longitude
-					sLonDegree = Sentences[4].Substring(0, 3);
-					sLonMinute = Sentences[4].Substring(3, 6);
+					sLonDegree = Fields[4].Substring(0, 3);
+					sLonMinute = Fields[4].Substring(3, 6);
 					Longitude = Tools.ParseString(sLonDegree) + (Tools.ParseString(sLonMinute) / 60.0);
-					if (Sentences[5].CompareTo("E") == 0)
+					if (Fields[5].CompareTo("E") == 0)
 					{
 						HemisphereE = true;
 					}
@@ -81,12 +81,12 @@ namespace maplorer
 					}
 
 					// Get Altitude
-					Altitude = Tools.ParseString(Sentences[9]);
+					Altitude = Tools.ParseString(Fields[9]);
 
 					// Get extra data
-					FixValid = Convert.ToInt16(Sentences[6]);
-					NumberSatellites = Convert.ToInt16(Sentences[7]);
-					Time = Sentences[1];
+					FixValid = Convert.ToInt16(Fields[6]);
+					NumberSatellites = Convert.ToInt16(Fields[7]);
+					Time = Fields[1];
 					// Records for the whole program that the receiver has sent at least one GGA
 					// sentence.
 					NmeaStack.KnowsGPGGA = true ;
@@ -95,13 +95,13 @@ namespace maplorer
 				}
 				else
 				{
-					if (Sentences[0].CompareTo("$GPRMC") == 0)
+					if (Fields[0].CompareTo("$GPRMC") == 0)
 					{
 						// Get Latitude
-						sLatDegree = Sentences[3].Substring(0, 2);
-						sLatMinute = Sentences[3].Substring(2, 6);
+						sLatDegree = Fields[3].Substring(0, 2);
+						sLatMinute = Fields[3].Substring(2, 6);
 						Latitude = Tools.ParseString (sLatDegree) + (Tools.ParseString(sLatMinute) / 60.0);
-						if (Sentences[4].CompareTo("N") == 0)
+						if (Fields[4].CompareTo("N") == 0)
 						{
 							HemisphereN = true;
 						}
@@ -112,10 +112,10 @@ namespace maplorer
 						}
 
 						// Get Longitude
-						sLonDegree = Sentences[5].Substring(0, 3);
-						sLonMinute = Sentences[5].Substring(3, 6);
+						sLonDegree = Fields[5].Substring(0, 3);
+						sLonMinute = Fields[5].Substring(3, 6);
 						Longitude = Tools.ParseString (sLonDegree) + (Tools.ParseString (sLonMinute) / 60.0);
-						if (Sentences[6].CompareTo("E") == 0)
+						if (Fields[6].CompareTo("E") == 0)
 						{
 							HemisphereE = true;
 						}
@@ -126,7 +126,7 @@ namespace maplorer
 						}
 
 						// Get Extra Data
-						if (Sentences[2].CompareTo("A") == 0)
+						if (Fields[2].CompareTo("A") == 0)
 						{
 							// RMC only says whether the fix is valid, so status A is mapped to 2
 							// to count as a good fix.
@@ -136,9 +136,9 @@ namespace maplorer
 						{
 							FixValid = 0;
 						}
-						Time = Sentences[1];
+						Time = Fields[1];
 
-						Bearing = Tools.ParseString (Sentences[8]);
+						Bearing = Tools.ParseString (Fields[8]);
 						return;
 					}
 				}
@@ -166,17 +166,17 @@ namespace maplorer
 		{
 			int iChecksum = 0;
 
-			char [] Sentences = Sentence.ToCharArray();
+			char [] Chars = Sentence.ToCharArray();
 			int i;
 			// The XOR starts after the leading $ and stops at *, as the checksum rule requires.
-			for (i = 1; i < Sentences.Length; i++)
+			for (i = 1; i < Chars.Length; i++)
 			{
-				if (Sentences[i] == '*') break;
-				iChecksum = iChecksum ^ Sentences[i];
+				if (Chars[i] == '*') break;
+				iChecksum = iChecksum ^ Chars[i];
 			}
-			if (i >= Sentences.Length) return (false);
+			if (i >= Chars.Length) return (false);
 			// Two hex digits must follow the *, otherwise the sentence is rejected.
-			if (i + 3 > Sentences.Length) return (false);
+			if (i + 3 > Chars.Length) return (false);
 
 			// Upper-case hex, so a sentence sent with lower-case checksum digits fails the check.
 			string sHex = string.Format("{0:X2}", iChecksum);
