@@ -72,11 +72,11 @@ namespace maplorer
 			if (openFileDialog1.ShowDialog() == DialogResult.OK)
 			{
 				string fileName = openFileDialog1.FileName.ToString();
-				string fileName1 = fileName + ".tmp";
+				string tmpFileName = fileName + ".tmp";
 
 				using (StreamReader sr = new StreamReader(fileName, System.Text.Encoding.Default))
 				{
-					using (StreamWriter sw = new StreamWriter(fileName1))
+					using (StreamWriter sw = new StreamWriter(tmpFileName))
 					{
 						int i = -1;
 
@@ -132,10 +132,10 @@ namespace maplorer
 
 				// Points are read from the temporary copy, which is deleted right after; an
 				// exception in Load leaves the .tmp file on disk.
-				Load(fileName1);
+				Load(tmpFileName);
 				this.Name = fileName;
 
-				File.Delete(fileName1);
+				File.Delete(tmpFileName);
 				return (true);
 			}
 
@@ -146,15 +146,15 @@ namespace maplorer
 		/// <summary>
 		/// Load GPX format
 		/// </summary>
-		/// <param name="FileName1"></param>
+		/// <param name="FileName"></param>
 		/// <returns></returns>
-		public bool Load_Xml2(string FileName1)
+		public bool Load_Xml2(string FileName)
 		{
 			XmlSerializer mySerializer = new System.Xml.Serialization.XmlSerializer (typeof(GpxTree));
 			// Pour lire le fichier et le désérialiser,
 			// nous devons l'ouvrir pour la lecture avec un TextReader
 			GpxTree myGpxTree;
-			using (TextReader myFileReader = new StreamReader(FileName1))
+			using (TextReader myFileReader = new StreamReader(FileName))
 			{
 				// Appeler la méthode Deserialize 
 				//  convertir le flux en un objet
@@ -185,12 +185,12 @@ namespace maplorer
 		/// <summary>
 		/// Load GPX format
 		/// </summary>
-		/// <param name="FileName1"></param>
+		/// <param name="FileName"></param>
 		/// <returns></returns>
-		public bool Load_homemade(string FileName1)
+		public bool Load_homemade(string FileName)
 		{ 
 			string line;
-			using (System.IO.TextReader Stream = new StreamReader (FileName1))
+			using (System.IO.TextReader Stream = new StreamReader (FileName))
 			{
 				// Each load starts a new list, so earlier points are discarded even when the file
 				// yields none.
@@ -242,12 +242,12 @@ namespace maplorer
 		/// <summary>
 		/// Load GPX format
 		/// </summary>
-		/// <param name="FileName1"></param>
+		/// <param name="FileName"></param>
 		/// <returns></returns>
-		public bool Load(string FileName1)
+		public bool Load(string FileName)
 		{ 
 			string line;
-			using (System.IO.TextReader Stream = new StreamReader (FileName1))
+			using (System.IO.TextReader Stream = new StreamReader (FileName))
 			{
 				// Every line holding lat=" is taken as a point, whatever its tag, so waypoints and
 				// track points end up in one list; the metadata's bounds are no point.
@@ -310,7 +310,7 @@ namespace maplorer
 					} // if <trk...
 				} // while
 				// The track is named after the file path it was read from.
-				Name = FileName1;
+				Name = FileName;
 			}
 			return (true);
 		} // Load
