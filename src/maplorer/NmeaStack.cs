@@ -64,8 +64,7 @@ namespace maplorer
 			{
 				// With no valid fix yet, a sentence that fails the checksum is returned, giving
 				// FixValid 0.
-				Nmea Nmea = new Nmea("invalid");
-				return (Nmea);
+				return (new Nmea("invalid"));
 			}
 			// The newest entry sits just before NextIndex and wraps to slot 9 when NextIndex is 0.
 			if (NextIndex > 0)

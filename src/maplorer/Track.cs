@@ -71,7 +71,7 @@ namespace maplorer
 			openFileDialog1.Filter = "GPX|*.gpx|All files|*.*";
 			if (openFileDialog1.ShowDialog() == DialogResult.OK)
 			{
-				string fileName = openFileDialog1.FileName.ToString();
+				string fileName = openFileDialog1.FileName;
 				string tmpFileName = fileName + ".tmp";
 
 				using (StreamReader sr = new StreamReader(fileName, System.Text.Encoding.Default))
@@ -324,7 +324,7 @@ namespace maplorer
 
 				if (openFileDialog1.ShowDialog() == DialogResult.OK)
 				{
-					string s = openFileDialog1.FileName.ToString();
+					string s = openFileDialog1.FileName;
 					XmlSerializer mySerializer = new XmlSerializer(typeof(Track));
 					// Pour lire le fichier et le désérialiser,
 					// nous devons l'ouvrir pour la lecture avec un TextReader
